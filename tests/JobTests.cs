@@ -104,13 +104,14 @@ public class JobTests
     public void PaymentRunsTheCallbackOnceWhenPaid()
     {
         string result = null;
+        Action<int, string> record = (payid, payStr) => result += payid + ":" + payStr + ";";
         OffPayApi.paid = true;
         try
         {
-            AdPayCallback.Instance.SetCallback((payid, payStr) => result += payid + ":" + payStr + ";");
+            AdPayCallback.Instance.SetCallback(record);
             game.Pay(7, "gems");
             game.Pay(8, "gems");
-            AdPayCallback.Instance.SetCallback((payid, payStr) => result += payid + ":" + payStr + ";");
+            AdPayCallback.Instance.SetCallback(record);
             game.Pay(9);
         }
         finally
@@ -142,8 +143,8 @@ public class JobTests
         Assert.False(game.IsNextDay());
         PlayerPrefs.SetString("LastBonusDataTime", DateTime.Now.AddDays(-1).ToString());
         Assert.True(game.IsNextDay());
-        Assert.InRange(game.RemainSeconds(), (DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds - 1,
-            (DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds + 1);
+        double toMidnight = (DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+        Assert.InRange(game.RemainSeconds(), toMidnight - 1, toMidnight + 1);
     }
 
     [Fact]
