@@ -233,8 +233,8 @@ public class Evledex4Unity
 		} else {
 			// Parsed with the current culture, matching how SetBonusCount stored it with ToString.
 			var oldTime = DateTime.Parse (lastTime);
-			// Compares month and day only, so the same date one year later counts as the same day.
-			if ((nowTime.Month == oldTime.Month) && (nowTime.Day == oldTime.Day)) {
+			// Compares year, month and day, so the same date one year later counts as a new day.
+			if ((nowTime.Year == oldTime.Year) && (nowTime.Month == oldTime.Month) && (nowTime.Day == oldTime.Day)) {
 				return false;
 			} else {
 				return true;
