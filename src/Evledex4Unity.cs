@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Evledex4Unity
 {
-    private readonly string AdndroidAdPackageName = "com.offsdk.OffSdkApi";
+    private readonly string AndroidAdClassName = "com.offsdk.OffSdkApi";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 
     private readonly string AndroidPayClassName = "com.off.OffPaySdk2.OffPayApi";
@@ -15,7 +15,7 @@ public class Evledex4Unity
     //支付类
     private AndroidJavaClass mAndroidPayClass;
     //角色类
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mAndroidGameObj;
     //unity主类
     private AndroidJavaObject mActivity;
 
@@ -38,7 +38,7 @@ public class Evledex4Unity
     {
         if (null == mAndroidAdClass)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         }
         if (null == mAndroidPayClass)
         {
