@@ -42,10 +42,10 @@ public class AdVedioCallBack : MonoBehaviour {
 	}
 
 	public void DelayShow(){
-		StartCoroutine(IDealy ());
+		StartCoroutine(IDelay ());
 	}
 
-	IEnumerator IDealy(){
+	IEnumerator IDelay(){
 		// Delays the type "10" full-screen ad by 4 seconds.
 		yield return new WaitForSeconds (4f);
 		Evledex4Unity.Instance.ShowFirst ();
