@@ -25,8 +25,7 @@ public class AdVedioCallBack : MonoBehaviour {
         Debug.Log ("+++AdVedioCallBack handleResult: " + result);
 		if (!String.IsNullOrEmpty (result)) {
 			// Throws on a non-numeric result; only 1 counts as a completed video.
-			int ret = int.Parse(result);
-			if (ret == 1) {
+			if (int.Parse(result) == 1) {
 				Debug.Log ("+++AdVedioCallBack");
 				if (callback != null) {
 					callback ();

@@ -220,8 +220,7 @@ public class Evledex4Unity
 	}
 
 	public int GetBonusCount(){
-		int time = PlayerPrefs.GetInt ("BonusCount", 0);
-		return time;
+		return PlayerPrefs.GetInt ("BonusCount", 0);
 	}
 
 	public bool IsNextDay(){
